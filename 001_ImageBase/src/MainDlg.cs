@@ -2551,7 +2551,8 @@ namespace ImageBase
 
             string name = GetStackNewImagePath(options.GetStackDir(id), stackNum + 1);
 
-            image.Save(name,ImageFormat.Jpeg);
+            using (FileStream fs = new FileStream(name, FileMode.Create))
+                image.Save(fs, ImageFormat.Jpeg);
         }
 
         /// <summary>
