@@ -294,6 +294,7 @@ namespace WDMCapture {
 			// overlay after both grabbers are connected, because it reads the connected media
 			// type.
 			SetupVideoWindow();
+			SetupImageGrabber();
 			SetupOverlayFilter();
 
 			hr = mediaControl.Run();
