@@ -15,13 +15,6 @@ namespace ImageBase.Tests {
 	public class TwainTests {
 		static readonly Color Mark = Color.FromArgb(10, 200, 30);
 
-		// xunit shadow-copies WDMCapture.dll with its .config but without the native stand-in it maps to.
-		public TwainTests() {
-			string so = Path.Combine(Path.GetDirectoryName(typeof(TWAINCaptureDialog).Assembly.Location), "libtwain_32.so");
-			if(!File.Exists(so))
-				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libtwain_32.so"), so);
-		}
-
 		static string WriteDocument() {
 			string path = Path.Combine(Path.GetTempPath(), "twain-doc-" + Guid.NewGuid().ToString("N") + ".bmp");
 			using(Bitmap bmp = new Bitmap(7, 5, PixelFormat.Format24bppRgb)) {
