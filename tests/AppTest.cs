@@ -136,7 +136,7 @@ namespace ImageBase.Tests
 
 		public static void Press(Form f, string text)
 		{
-			All(f).OfType<ButtonBase>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+			All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
 		}
 	}
 }
