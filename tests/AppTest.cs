@@ -109,7 +109,7 @@ namespace ImageBase.Tests
 			Timer t = new Timer { Interval = 100 };
 			t.Tick += (s, e) =>
 			{
-				Form f = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(x => !before.Contains(x) && x.Visible);
+				Form f = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(x => !before.Contains(x) && x.Visible && x.Modal);
 				if (f == null)
 					return;
 				t.Stop();

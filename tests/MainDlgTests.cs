@@ -57,7 +57,7 @@ namespace ImageBase.Tests
 			MainDlg dlg = Start(db);
 			Assert.EndsWith("[Только чтение]", dlg.Text);
 			Click(dlg, "bnNewRecord_Click");
-			Assert.Equal(0, View(dlg).Count);
+			Assert.Empty(View(dlg));
 		}
 
 		[Fact]
@@ -112,7 +112,7 @@ namespace ImageBase.Tests
 			Answer(DialogResult.Yes);
 			Click(dlg, "bnDeleteRecord_Click");
 			dlg.Close();
-			Assert.Equal(1, View(Start(db)).Count);
+			Assert.Single(View(Start(db)));
 		}
 
 		[Fact]
@@ -123,7 +123,7 @@ namespace ImageBase.Tests
 			dlg.textBox3.Text = "ядро [1]";
 			Click(dlg, "bnNewRecord_Click");
 			Get<TextBox>(dlg, "Filter").Text = "[1]";
-			Assert.Equal(1, View(dlg).Count);
+			Assert.Single(View(dlg));
 			Assert.Equal("Найдено: 1 из 2", Get<Label>(dlg, "labFound").Text);
 		}
 	}

@@ -1036,7 +1036,6 @@ namespace ImageBase
 			this.ID.Size = new System.Drawing.Size(96, 13);
 			this.ID.TabIndex = 21;
 			this.ID.TabStop = false;
-			this.ID.Text = "к1";
 			this.ID.TextChanged += new System.EventHandler(this.ID_TextChanged);
 			this.ID.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBoxAny_MouseDown);
 			this.ID.Enter += new System.EventHandler(this.ID_Enter);
@@ -1888,6 +1887,9 @@ namespace ImageBase
 				bIsTableReady = false;
 				// Commits the edit in progress on the bound controls, so text typed in a box is
 				// part of the changes saved below.
+				// Mono's EndCurrentEdit doesn't take the text from the controls, so the bindings write it.
+				foreach (Binding binding in dataGrid.BindingContext[dataGrid.DataSource].Bindings)
+					binding.WriteValue();
 				dataGrid.BindingContext[dataGrid.DataSource].EndCurrentEdit();
 				if (dsTable.HasChanges(DataRowState.Added))
 				{
@@ -2255,6 +2257,13 @@ namespace ImageBase
 		/// </summary>
 		private void dvTable_ListChanged(object sender, ListChangedEventArgs e)
 		{
+			// Mono's DataGrid moves to the first row of a list that had none before it has made its
+			// rows, and then stops following the position; bound again, it makes them first.
+			if (BindingContext[dvTable].Position < 0 && dvTable.Count > 0)
+			{
+				dataGrid.DataSource = null;
+				dataGrid.DataSource = dvTable;
+			}
 			UpdateStatusTexts();
 			if (dvTable.Count == 0)
 			{
