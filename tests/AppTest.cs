@@ -113,7 +113,9 @@ namespace ImageBase.Tests
 				if (f == null)
 					return;
 				t.Stop();
-				Shown.Add(string.Join("|", new[] { f.Text }.Concat(All(f).Select(c => c.Text))));
+				// Mono's message box draws its text itself.
+				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				Shown.Add(string.Join("|", new[] { f.Text, text == null ? "" : (string)text.GetValue(f) }.Concat(All(f).Select(c => c.Text))));
 				act(f);
 			};
 			t.Start();

@@ -1,9 +1,6 @@
 extern alias app;
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using app::ImageBase;
 using Xunit;
@@ -68,42 +65,5 @@ public class FormsTests
 			Assert.Equal(DialogResult.Cancel, dlg.ShowDialog(false));
 			Assert.False(dlg.chkStack.Checked);
 		}
-	}
-
-	// Needs cupsd running with the cups-pdf printer as the default (see NOTES.md).
-	[Fact]
-	public void PrintReportPrintsHeadingToDefaultPrinterAndCloses()
-	{
-		DateTime start = DateTime.Now.AddSeconds(-1);
-		using (var owner = new Form())
-		using (var pr = new PrintReport())
-		{
-			pr.textBox1.Text = "Heading 4711";
-			foreach (CheckBox c in new[] { pr.checkImg1, pr.checkImg2, pr.checkText1, pr.checkText2, pr.checkText3 })
-				c.Checked = false;
-			owner.Show();
-			ClickLater("Печать");
-			pr.ShowDialog(owner);
-			Assert.False(pr.Visible);
-		}
-		Assert.NotNull(WaitForPdf(start, "Heading 4711"));
-	}
-
-	// cups-pdf writes to $HOME/PDF, under the same name for each untitled job.
-	static string WaitForPdf(DateTime since, string text)
-	{
-		string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-		for (int i = 0; i < 60; i++)
-		{
-			Thread.Sleep(500);
-			if (Directory.Exists(dir))
-				foreach (string pdf in Directory.GetFiles(dir, "*.pdf").Where(f => File.GetLastWriteTime(f) >= since))
-				{
-					var p = Process.Start(new ProcessStartInfo("pdftotext", "-q \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-					if (p.StandardOutput.ReadToEnd().Contains(text))
-						return pdf;
-				}
-		}
-		return null;
 	}
 }

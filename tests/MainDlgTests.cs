@@ -1,9 +1,12 @@
 extern alias app;
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using app::ImageBase;
 using Xunit;
@@ -31,9 +34,9 @@ namespace ImageBase.Tests
 			string db = NewDb("a.idb");
 			MainDlg dlg = Start(db);
 			Click(dlg, "bnNewRecord_Click");
-			dlg.textBox1.Text = "клетки";
+			Type(dlg, dlg.textBox1, "клетки");
 			Click(dlg, "bnNewRecord_Click");
-			dlg.textBox2.Text = "срез";
+			Type(dlg, dlg.textBox2, "срез");
 			dlg.Close();
 
 			dlg = Start(db);
@@ -47,17 +50,6 @@ namespace ImageBase.Tests
 			MainDlg dlg = Start(Path.Combine(Dir, "none.idb"));
 			Assert.True(dlg.IsDisposed);
 			Assert.Contains("Ошибка открытия базы", Shown.Single());
-		}
-
-		[Fact]
-		public void ABaseThatCantBeWrittenOpensReadOnly()
-		{
-			string db = NewDb("ro.idb");
-			File.SetAttributes(db, FileAttributes.ReadOnly);
-			MainDlg dlg = Start(db);
-			Assert.EndsWith("[Только чтение]", dlg.Text);
-			Click(dlg, "bnNewRecord_Click");
-			Assert.Empty(View(dlg));
 		}
 
 		[Fact]
@@ -120,11 +112,186 @@ namespace ImageBase.Tests
 		{
 			MainDlg dlg = Start(NewDb("f.idb"));
 			Click(dlg, "bnNewRecord_Click");
-			dlg.textBox3.Text = "ядро [1]";
+			Type(dlg, dlg.textBox3, "ядро [1]");
 			Click(dlg, "bnNewRecord_Click");
 			Get<TextBox>(dlg, "Filter").Text = "[1]";
 			Assert.Single(View(dlg));
 			Assert.Equal("Найдено: 1 из 2", Get<Label>(dlg, "labFound").Text);
+		}
+
+		/// <summary>Types into a box of the card, as a user who clicked into it.</summary>
+		static void Type(MainDlg dlg, TextBox box, string text)
+		{
+			dlg.ActiveControl = box;
+			box.Text = text;
+		}
+
+		static string Id(MainDlg dlg)
+		{
+			return dlg.Controls.Find("ID", true).Single().Text;
+		}
+
+		/// <summary>Types path into a file dialog's name box and presses its button.</summary>
+		static void ChooseFile(Form f, string path, string button)
+		{
+			All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = path;
+			Press(f, button);
+		}
+
+		[Fact]
+		public void ANewStackBaseIsMadeFromTheMenu()
+		{
+			MainDlg dlg = Start(NewDb("a.idb"));
+			string db = Path.Combine(Dir, "new.idb");
+			Answer(f =>
+			{
+				Answer(g =>
+				{
+					((ChooseDBType)g).chkStack.Checked = true;
+					Press(g, "OK");
+				});
+				ChooseFile(f, db, "Save");
+			});
+			Click(dlg, "menuFileNew_Click");
+			Assert.EndsWith("new.idb", dlg.Text);
+			Assert.True(Directory.Exists(Path.Combine(Dir, "new", "0")));
+			Assert.True(dlg.options.IsStack);
+		}
+
+		[Fact]
+		public void ABaseThatCantBeWrittenOpensReadOnly()
+		{
+			MainDlg dlg = Start(NewDb("a.idb"));
+			string db = NewDb("ro.idb");
+			File.SetAttributes(db, FileAttributes.ReadOnly);
+			Answer(f => ChooseFile(f, db, "Open"));
+			Click(dlg, "menuFileOpen_Click");
+			Assert.EndsWith("ro.idb [Только чтение]", dlg.Text);
+			Click(dlg, "bnNewRecord_Click");
+			Assert.Empty(View(dlg));
+		}
+
+		[Fact]
+		public void TheToolBarMovesThroughTheRecords()
+		{
+			string db = NewDb("n.idb");
+			MainDlg dlg = Start(db);
+			for (int i = 0; i < 3; i++)
+				Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "bnMoveFirst_Click");
+			Assert.Equal("1", Id(dlg));
+			Click(dlg, "bnMoveNext_Click");
+			Assert.Equal("2", Id(dlg));
+			Click(dlg, "bnMoveLast_Click");
+			Assert.Equal("3", Id(dlg));
+			Click(dlg, "bnMovePrev_Click");
+			Assert.Equal("2", Id(dlg));
+		}
+
+		[Fact]
+		public void TheCaptionsAreChangedAndKept()
+		{
+			MainDlg dlg = Start(NewDb("c.idb"));
+			Answer(f =>
+			{
+				All(f).OfType<TextBox>().First(t => t.Text == "Текст 1").Text = "Окраска";
+				Press(f, "OK");
+			});
+			Click(dlg, "menuViewConfig_Click");
+			Assert.Equal("Окраска", dlg.labelText1.Text);
+			Assert.Equal("Окраска", new Options().Text1);
+		}
+
+		[Fact]
+		public void AVideoDeviceWithoutItsSettingsIsRefused()
+		{
+			MainDlg dlg = Start(NewDb("v.idb"));
+			Click(dlg, "bnNewRecord_Click");
+			Answer(f =>
+			{
+				((CaptureDeviceDlg)f).rbWDM.Checked = true;
+				Press(f, "OK");
+			});
+			Click(dlg, "menuFileSource_Click");
+			Assert.True(dlg.options.UseWDM);
+			Answer(DialogResult.OK);
+			Click(dlg, "menuFileCapture1_Click");
+			Assert.Contains("Отсутствуют настройки калибровки в реестре.", Shown.Last());
+		}
+
+		[Fact]
+		public void TheReportPrintsTheRecord()
+		{
+			MainDlg dlg = Start(NewDb("r.idb"));
+			Click(dlg, "bnNewRecord_Click");
+			Type(dlg, dlg.textBox2, "Stain 4711");
+			DateTime since = DateTime.Now.AddSeconds(-1);
+			Answer(f => Press(f, "Печать"));
+			Call(dlg, "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(dlg, "tbbReport")));
+			string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+			Pump(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.pdf").Any(pdf => File.GetLastWriteTime(pdf) >= since && PdfText(pdf).Contains("Stain 4711")), 30000);
+		}
+
+		static string PdfText(string pdf)
+		{
+			Process p = Process.Start(new ProcessStartInfo("pdftotext", "-q \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+			return p.StandardOutput.ReadToEnd();
+		}
+
+		[Fact]
+		public void F1OpensTheHelpFile()
+		{
+			MainDlg dlg = Start(NewDb("h.idb"));
+			string viewer = Path.Combine(Dir, "viewer"), seen = Path.Combine(Dir, "seen");
+			File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + seen + "\n");
+			Process.Start("chmod", "+x " + viewer).WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			Click(dlg, "menuHelpF1_Click");
+			Pump(() => File.Exists(seen) && File.ReadAllText(seen).Contains("ImageBase.chm"));
+		}
+
+		[Fact]
+		public void APictureIsDroppedAndDeleted()
+		{
+			MainDlg dlg = Start(NewDb("c.idb"));
+			Click(dlg, "bnNewRecord_Click");
+			string file = Path.Combine(Dir, "drop.png"), text = Path.Combine(Dir, "drop.txt");
+			using (Bitmap b = new Bitmap(5, 3))
+				b.Save(file);
+			File.WriteAllText(text, "no picture");
+			DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { text }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+			Call(dlg, "picture_DragEnter", dlg.picture1, drop);
+			Assert.Equal(DragDropEffects.None, drop.Effect);
+			drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+			Call(dlg, "picture_DragEnter", dlg.picture1, drop);
+			Call(dlg, "picture_DragDrop", dlg.picture1, drop);
+			Assert.Equal(new Size(5, 3), dlg.picture1.Image.Size);
+
+			dlg.ActiveControl = Get<Button>(dlg, "bnPicture1");
+			Click(dlg, "menuEditDelete_Click");
+			Assert.Null(dlg.picture1.Image);
+			Assert.Equal("", dlg.labelDate1.Text);
+		}
+
+		[Fact]
+		public void TheGridKeysMoveAndTheCurrentRowIsHighlighted()
+		{
+			MainDlg dlg = Start(NewDb("g.idb"));
+			for (int i = 0; i < 3; i++)
+				Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "menuViewTable_Click");
+			DataGrid grid = Get<DataGrid>(dlg, "dataGrid");
+			dlg.bnGridControl.Focus();
+			Pump(() => grid.VisibleRowCount == 3);
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg.bnGridControl, new object[] { new KeyEventArgs(Keys.Home) });
+			Assert.Equal(0, grid.CurrentRowIndex);
+			Assert.Equal("1", Id(dlg));
+			using (Bitmap b = new Bitmap(grid.Width, grid.Height))
+			{
+				grid.DrawToBitmap(b, new Rectangle(Point.Empty, grid.Size));
+				Rectangle cell = grid.GetCellBounds(0, 3);
+				Assert.Equal(SystemColors.Highlight.ToArgb(), b.GetPixel(cell.X + cell.Width / 2, cell.Y + 2).ToArgb());
+			}
 		}
 	}
 }

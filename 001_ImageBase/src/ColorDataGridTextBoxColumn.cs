@@ -22,5 +22,13 @@ namespace ImageBase
 			}
 			base.Paint(g, bounds, source, rowNum, backBrush, foreBrush, alignToRight);
 		}
+
+		/// <summary>
+		/// The grid is only looked at: its cells open no edit box, which would take the focus
+		/// from the key button.
+		/// </summary>
+		protected override void Edit(CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string displayText, bool cellIsVisible)
+		{
+		}
 	}
 }

@@ -1887,9 +1887,11 @@ namespace ImageBase
 				bIsTableReady = false;
 				// Commits the edit in progress on the bound controls, so text typed in a box is
 				// part of the changes saved below.
-				// Mono's EndCurrentEdit doesn't take the text from the controls, so the bindings write it.
-				foreach (Binding binding in dataGrid.BindingContext[dataGrid.DataSource].Bindings)
-					binding.WriteValue();
+				// Mono's EndCurrentEdit doesn't take the text from the controls: the box being edited
+				// writes its own.
+				if (ActiveControl != null)
+					foreach (Binding binding in ActiveControl.DataBindings)
+						binding.WriteValue();
 				dataGrid.BindingContext[dataGrid.DataSource].EndCurrentEdit();
 				if (dsTable.HasChanges(DataRowState.Added))
 				{
