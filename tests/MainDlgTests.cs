@@ -88,10 +88,14 @@ namespace ImageBase.Tests
 			Click(dlg, "bnNewRecord_Click");
 			Click(dlg, "menuFileCapture1_Click");
 			Click(dlg, "menuFileCapture1_Click");
-			string id = dlg.Controls.Find("ID", true).Single().Text;
-			string stack = Path.Combine(Dir, "s", id);
+			string stack = Path.Combine(Dir, "s", Id(dlg));
 			Assert.Equal(new[] { "0.jpg", "1.jpg" }, Directory.GetFiles(Path.Combine(stack, "1")).Select(Path.GetFileName).OrderBy(n => n));
 			Assert.Equal(new[] { "1", "-1" }, File.ReadAllLines(Path.Combine(stack, "stack.txt")));
+
+			dlg.ActiveControl = Get<Button>(dlg, "bnPicture1");
+			Click(dlg, "menuEditDelete_Click");
+			Assert.Single(Directory.GetFiles(Path.Combine(stack, "1")));
+			Assert.Equal(new[] { "0", "-1" }, File.ReadAllLines(Path.Combine(stack, "stack.txt")));
 		}
 
 		[Fact]
@@ -292,6 +296,35 @@ namespace ImageBase.Tests
 				Rectangle cell = grid.GetCellBounds(0, 3);
 				Assert.Equal(SystemColors.Highlight.ToArgb(), b.GetPixel(cell.X + cell.Width / 2, cell.Y + 2).ToArgb());
 			}
+		}
+
+		[Fact]
+		public void TextIsCutAndPastedBetweenTheBoxes()
+		{
+			MainDlg dlg = Start(NewDb("t.idb"));
+			Click(dlg, "bnNewRecord_Click");
+			Type(dlg, dlg.textBox1, "ядро");
+			dlg.textBox1.SelectAll();
+			Click(dlg, "menuEditCut_Click");
+			dlg.ActiveControl = dlg.textBox3;
+			Click(dlg, "menuEditPaste_Click");
+			Assert.Equal("", dlg.textBox1.Text);
+			Assert.Equal("ядро", dlg.textBox3.Text);
+			dlg.textBox3.Select(0, 0);
+			Click(dlg, "menuEditDelete_Click");
+			Assert.Equal("дро", dlg.textBox3.Text);
+		}
+
+		[Fact]
+		public void TheAboutBoxAndTheMissingAnalysisProgramAreShown()
+		{
+			MainDlg dlg = Start(NewDb("i.idb"));
+			Answer(DialogResult.OK);
+			Click(dlg, "menuHelpAbout_Click");
+			Answer(DialogResult.OK);
+			Call(dlg, "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(dlg, "tbbtnIA")));
+			Assert.Equal("О программе", Shown[0].Split('|')[0]);
+			Assert.Contains("Файл ai.exe не найден", Shown[1]);
 		}
 	}
 }
