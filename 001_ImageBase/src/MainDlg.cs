@@ -1885,13 +1885,13 @@ namespace ImageBase
 			try
 			{
 				bIsTableReady = false;
-				// Commits the edit in progress on the bound controls, so text typed in a box is
-				// part of the changes saved below.
 				// Mono's EndCurrentEdit doesn't take the text from the controls: the box being edited
 				// writes its own.
 				if (ActiveControl != null)
 					foreach (Binding binding in ActiveControl.DataBindings)
 						binding.WriteValue();
+				// Commits the edit in progress on the bound controls, so text typed in a box is
+				// part of the changes saved below.
 				dataGrid.BindingContext[dataGrid.DataSource].EndCurrentEdit();
 				if (dsTable.HasChanges(DataRowState.Added))
 				{
