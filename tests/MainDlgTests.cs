@@ -44,6 +44,20 @@ namespace ImageBase.Tests
 		}
 
 		[Fact]
+		public void TextTypedInABoxStaysInItsRecordWhenAnotherBecomesCurrent()
+		{
+			string db = NewDb("m.idb");
+			MainDlg dlg = Start(db);
+			Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "bnNewRecord_Click");
+			Type(dlg, dlg.textBox3, "glomeruli");
+			Click(dlg, "bnMoveFirst_Click");
+			Assert.Equal("", dlg.textBox3.Text);
+			dlg.Close();
+			Assert.Equal(new object[] { DBNull.Value, "glomeruli" }, View(Start(db)).Cast<DataRowView>().Select(r => r["Text3"]));
+		}
+
+		[Fact]
 		public void AMissingBaseOffersAnotherAndCancelQuits()
 		{
 			Answer(DialogResult.Cancel);

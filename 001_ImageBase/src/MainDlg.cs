@@ -1874,9 +1874,10 @@ namespace ImageBase
 		/// <summary>
 		/// Writes pending edits back to the database. It sets bIsTableReady false for the duration,
 		/// because saving can raise binding events such as ID_TextChanged that would call back in
-		/// here. The finally block restores the flag even if Update throws.
+		/// here. The finally block restores the flag even if Update throws. bTakeActiveText false
+		/// leaves out the focused box, when the current row has already moved.
 		/// </summary>
-		private void UpdateIfNeeded()
+		private void UpdateIfNeeded(bool bTakeActiveText = true)
 		{
 			CheckKeyLock();
 			if (!bIsTableReady)
@@ -1886,8 +1887,8 @@ namespace ImageBase
 			{
 				bIsTableReady = false;
 				// Mono's EndCurrentEdit doesn't take the text from the controls: the box being edited
-				// writes its own.
-				if (ActiveControl != null)
+				// writes its own into the current row, before that row changes.
+				if (bTakeActiveText && ActiveControl != null)
 					foreach (Binding binding in ActiveControl.DataBindings)
 						binding.WriteValue();
 				// Commits the edit in progress on the bound controls, so text typed in a box is
@@ -1974,21 +1975,25 @@ namespace ImageBase
 
 		private void bnMoveFirst_Click(object sender, EventArgs e)
 		{
+			UpdateIfNeeded();
 			dataGrid.CurrentCell = new DataGridCell(0, dataGrid.CurrentCell.ColumnNumber);
 		}
 
 		private void bnMovePrev_Click(object sender, EventArgs e)
 		{
+			UpdateIfNeeded();
 			dataGrid.CurrentCell = new DataGridCell(dataGrid.CurrentCell.RowNumber - 1, dataGrid.CurrentCell.ColumnNumber);
 		}
 
 		private void bnMoveNext_Click(object sender, EventArgs e)
 		{
+			UpdateIfNeeded();
 			dataGrid.CurrentCell = new DataGridCell(dataGrid.CurrentCell.RowNumber + 1, dataGrid.CurrentCell.ColumnNumber);
 		}
 
 		private void bnMoveLast_Click(object sender, EventArgs e)
 		{
+			UpdateIfNeeded();
 			dataGrid.CurrentCell = new DataGridCell(dvTable.Count - 1, dataGrid.CurrentCell.ColumnNumber);
 		}
 
@@ -2131,7 +2136,8 @@ namespace ImageBase
 		{
 			if (e == null)
 				throw new ArgumentNullException("e");
-			UpdateIfNeeded();
+			// The row has moved: the focused box may still show the previous row's text.
+			UpdateIfNeeded(false);
 			UpdateScrlStack();
 			ReloadPictures();
 			UpdateStatusTexts();
