@@ -126,6 +126,33 @@ namespace ImageBase.Tests
 		}
 
 		[Fact]
+		public void TheCardToolBarAndStatusLineFitTheWindowAsItIsResized()
+		{
+			MainDlg dlg = Start(NewDb("w.idb"));
+			foreach (int wider in new[] { 0, 100, -100 })
+			{
+				dlg.Width += wider;
+				Application.DoEvents();
+				Assert.False(dlg.HorizontalScroll.Visible);
+				foreach (string name in new[] { "paneCard", "toolBar1", "statusBar" })
+					Assert.Equal(dlg.ClientSize.Width, Get<Control>(dlg, name).Right);
+			}
+		}
+
+		[Fact]
+		public void TheStatusLineShowsTheRecordLeftCurrentByADelete()
+		{
+			MainDlg dlg = Start(NewDb("l.idb"));
+			Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "menuViewTable_Click");
+			Get<DataGrid>(dlg, "dataGrid").Select(1);
+			Answer(DialogResult.Yes);
+			Click(dlg, "bnDeleteRecord_Click");
+			Assert.Equal("Запись 1 из 1", Get<StatusBarPanel>(dlg, "statusRight").Text);
+		}
+
+		[Fact]
 		public void TheFilterFindsRecordsByText()
 		{
 			MainDlg dlg = Start(NewDb("f.idb"));

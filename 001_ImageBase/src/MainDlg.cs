@@ -246,7 +246,9 @@ namespace ImageBase
 			InitializeComponent();
 
 			saveFileDlg.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			this.Size = new Size(600, 600);
+			// The width stays the designer's, which MinimumSize holds it to anyway: Mono doesn't,
+			// and scales the designer's layout up from a narrower form when it loads.
+			this.Height = 600;
 			paneCard.Location = paneTable.Location;
 			paneCard.Size = paneTable.Size;
 
@@ -2256,7 +2258,7 @@ namespace ImageBase
 				nTotal -= dsTable.ImageBase.GetChanges(DataRowState.Deleted).Rows.Count;
 			labFound.Text = (dvTable.RowFilter == "" ? "" : "Найдено: " + 
 				dvTable.Count + " из " + nTotal);
-			statusRight.Text = (dvTable.RowFilter == "" ? "" :"Фильтр : ") + "Запись " + (dataGrid.CurrentRowIndex + 1) + " из " + dvTable.Count;
+			statusRight.Text = (dvTable.RowFilter == "" ? "" :"Фильтр : ") + "Запись " + (BindingContext[dvTable].Position + 1) + " из " + dvTable.Count;
 		}
 
 		/// <summary>
