@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -81,6 +82,12 @@ namespace ImageBase.Tests
 			Click(dlg, "bnNewRecord_Click");
 			Click(dlg, "menuFileCapture2_Click");
 			Assert.NotEqual("", dlg.labelDate2.Text);
+			Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "bnMoveFirst_Click");
+			Assert.Equal(new Size(8, 6), dlg.picture2.Image.Size);
+			Click(dlg, "bnMoveNext_Click");
+			// Only the record shown keeps its pictures in memory.
+			Assert.True(View(dlg)[0].Row.IsNull("Picture2"));
 			dlg.Close();
 
 			dlg = Start(db);
@@ -110,6 +117,38 @@ namespace ImageBase.Tests
 			Click(dlg, "menuEditDelete_Click");
 			Assert.Single(Directory.GetFiles(Path.Combine(stack, "1")));
 			Assert.Equal(new[] { "0", "-1" }, File.ReadAllLines(Path.Combine(stack, "stack.txt")));
+			dlg.ActiveControl = Get<Button>(dlg, "bnPicture2");
+			Click(dlg, "menuEditDelete_Click");
+			Assert.Equal(new[] { "0", "-1" }, File.ReadAllLines(Path.Combine(stack, "stack.txt")));
+		}
+
+		[Fact]
+		public void AStackOfElevenImagesIsShownAndDeletedInNumberOrder()
+		{
+			string db = NewDb("s.idb");
+			Directory.CreateDirectory(Path.Combine(Dir, "s", "0"));
+			MainDlg dlg = Start(db);
+			Click(dlg, "bnNewRecord_Click");
+			string stack = Path.Combine(Dir, "s", Id(dlg));
+			Directory.CreateDirectory(Path.Combine(stack, "1"));
+			for (int i = 0; i <= 10; i++)
+				using (Bitmap b = new Bitmap(i + 1, 1))
+					b.Save(Path.Combine(stack, "1", i + ".jpg"), ImageFormat.Jpeg);
+			// The counter is one ahead of the files, as a failed save leaves it.
+			File.WriteAllLines(Path.Combine(stack, "stack.txt"), new[] { "11", "-1" });
+			dlg.Close();
+
+			dlg = Start(db);
+			Assert.Null(dlg.picture1.Image);
+			dlg.ActiveControl = Get<Button>(dlg, "bnPicture1");
+			Click(dlg, "menuEditDelete_Click");
+			Assert.Equal(11, Directory.GetFiles(Path.Combine(stack, "1")).Length);
+			Assert.Equal(new[] { "10", "-1" }, File.ReadAllLines(Path.Combine(stack, "stack.txt")));
+			Get<HScrollBar>(dlg, "hScrollBar1").Value = 10;
+			Assert.Equal(11, dlg.picture1.Image.Width);
+			Click(dlg, "menuEditDelete_Click");
+			Assert.False(File.Exists(Path.Combine(stack, "1", "10.jpg")));
+			Assert.Equal(10, Directory.GetFiles(Path.Combine(stack, "1")).Length);
 		}
 
 		[Fact]
@@ -122,7 +161,31 @@ namespace ImageBase.Tests
 			Answer(DialogResult.Yes);
 			Click(dlg, "bnDeleteRecord_Click");
 			dlg.Close();
-			Assert.Single(View(Start(db)));
+			dlg = Start(db);
+			Assert.Single(View(dlg));
+			Answer(DialogResult.Yes);
+			Click(dlg, "bnDeleteRecord_Click");
+			dlg.Close();
+			Assert.Empty(View(Start(db)));
+		}
+
+		[Fact]
+		public void AnEditOfARecordDeletedElsewhereStaysPendingWithItsError()
+		{
+			string db = NewDb("e.idb");
+			MainDlg dlg = Start(db);
+			Click(dlg, "bnNewRecord_Click");
+			Click(dlg, "bnNewRecord_Click");
+			MainDlg other = Start(db);
+			Answer(DialogResult.Yes);
+			Click(other, "bnDeleteRecord_Click");
+			other.Close();
+			Click(dlg, "bnMoveFirst_Click");
+			Type(dlg, dlg.textBox1, "клетки");
+			Click(dlg, "bnMoveNext_Click");
+			DataRow row = View(dlg)[0].Row;
+			Assert.True(row.HasErrors);
+			Assert.Equal(DataRowState.Modified, row.RowState);
 		}
 
 		[Fact]

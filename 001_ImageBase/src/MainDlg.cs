@@ -1915,11 +1915,10 @@ namespace ImageBase
 						ApplyFilter(true);
 					}
 				}
+				// The adapter accepts each row it saves; a row the database refuses keeps its
+				// change and its error.
 				if (dsTable.HasChanges())
-				{
-					daCard.Update(dsTable.GetChanges());
-					dsTable.AcceptChanges();
-				}
+					daCard.Update(dsTable);
 			}
 			finally
 			{
@@ -2155,7 +2154,9 @@ namespace ImageBase
 		/// </summary>
 		private void ReloadPictures()
 		{
-			if (ID.Text == "" || !bIsTableReady)
+			// Mono leaves the last ID in the box when the view becomes empty; filling by it would
+			// bring a deleted row back.
+			if (ID.Text == "" || !bIsTableReady || dvTable.Count == 0)
 				return;
 			int newId = int.Parse(ID.Text);
 			if (newId == nLoadedID || !paneCard.Visible)
@@ -2179,6 +2180,7 @@ namespace ImageBase
 				// Blobs of the previously loaded row are nulled and accepted below, so only one
 				// record's pictures stay in memory. Accepting clears them without marking the row
 				// changed.
+				dsTable.ImageBaseRow oldRow = dsTable.ImageBase.FindByID(nLoadedID);
 				nLoadedID = 0;
 				dsTable.ImageBaseRow newRow = dsTable.ImageBase.FindByID(newId);
 				if (newRow != null)
@@ -2195,9 +2197,9 @@ namespace ImageBase
 					}
 					newRow.AcceptChanges();
 				}
-				dsTable.ImageBaseRow oldRow = dsTable.ImageBase.FindByID(nLoadedID);
 				nLoadedID = newId;
-				if (oldRow != null)
+				// A row the database refused keeps its change, so only a saved row is freed.
+				if (oldRow != null && oldRow.RowState == DataRowState.Unchanged)
 				{
 					if (!oldRow.IsPicture1Null())
 						oldRow.SetPicture1Null();
@@ -2217,30 +2219,30 @@ namespace ImageBase
 					if (int.Parse(lineString[0]) >= 0)
 					{
 						string firstImagePath = GetStackImagePath(path, 1, hScrollBar1.Value);
-						using (FileStream fs = File.OpenRead(firstImagePath))
-							picture1.Image = Image.FromStream(fs);
+						if (File.Exists(firstImagePath))
+							picture1.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(firstImagePath)));
 					}
 					if (int.Parse(lineString[1]) >= 0)
 					{
 						string secondImagePath = GetStackImagePath(path, 2, hScrollBar2.Value);
-						using (FileStream fs = File.OpenRead(secondImagePath))
-							picture2.Image = Image.FromStream(fs);
+						if (File.Exists(secondImagePath))
+							picture2.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(secondImagePath)));
 					}
 				}
 			}
 		}
 
         /// <summary>
-        /// Returns the imageNum-th file of stack folder stackNum (1 or 2), in the order the file
-        /// system lists them. Returns null when the folder or the index is missing, and callers
-        /// check File.Exists before opening it.
+        /// Returns the imageNum-th file of stack folder stackNum (1 or 2), in the numeric order of
+        /// their names, as GetStackNewImagePath sorts them. Returns null when the folder or the
+        /// index is missing, and callers check File.Exists before opening it.
         /// </summary>
         private string GetStackImagePath(string stackDir, int stackNum, int imageNum)
 		{
 			string stackPath = String.Format("{0}\\{1}", stackDir, stackNum);
 			if (Directory.Exists(stackPath))
 			{
-				string[] imagePaths = Directory.EnumerateFiles(stackPath).ToArray();
+				string[] imagePaths = Directory.EnumerateFiles(stackPath).OrderBy(p => p.Length).ThenBy(p => p).ToArray();
 				if (imageNum < imagePaths.Length)
 					return imagePaths[imageNum];
 			}
@@ -2610,11 +2612,15 @@ namespace ImageBase
                 return;
             string[] lineString = File.ReadAllLines(txtPath);
             int numberOfFiles = int.Parse(lineString[stackNum]) - 1;
+            // An empty stack (-1) has no image to delete.
+            if (numberOfFiles < -1)
+                return;
             lineString[stackNum] = numberOfFiles.ToString();
             File.WriteAllLines(txtPath, lineString);
 
             string toDelete = GetStackImagePath(options.GetStackDir(id),stackNum + 1,value);
-            FileSystem.DeleteFile(toDelete,Microsoft.VisualBasic.FileIO.UIOption.OnlyErrorDialogs,Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin,Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
+            if (File.Exists(toDelete))
+                FileSystem.DeleteFile(toDelete,Microsoft.VisualBasic.FileIO.UIOption.OnlyErrorDialogs,Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin,Microsoft.VisualBasic.FileIO.UICancelOption.DoNothing);
         }
 
 		private void menuViewConfig_Click(object sender, EventArgs e)
@@ -3031,8 +3037,10 @@ namespace ImageBase
 		private void PaintFocusedButton(Control bn, Graphics g)
 		{
 			Rectangle r = new Rectangle(1, 1, bn.Size.Width - 3, bn.Size.Height - 3);
-			g.FillRectangle(new SolidBrush(bn.BackColor), r);
-			g.DrawRectangle(new Pen(ForeColor, 3), r);
+			using (SolidBrush brush = new SolidBrush(bn.BackColor))
+				g.FillRectangle(brush, r);
+			using (Pen pen = new Pen(ForeColor, 3))
+				g.DrawRectangle(pen, r);
 		}
 
 		private void labelPicture1_Click(object sender, EventArgs e)
@@ -3245,8 +3253,7 @@ namespace ImageBase
                 return;
             string stackImagePath = GetStackImagePath(options.GetStackDir(id), 1, hScrollBar1.Value);
             if (File.Exists(stackImagePath))
-                using (FileStream fs = File.OpenRead(stackImagePath))
-                    picture1.Image = Image.FromStream(fs);
+                picture1.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(stackImagePath)));
 		}
 
         private void hScrollBar2_ValueChanged(object sender, EventArgs e)
@@ -3256,8 +3263,7 @@ namespace ImageBase
                 return;
             string stackImagePath = GetStackImagePath(options.GetStackDir(id), 2, hScrollBar2.Value);
             if (File.Exists(stackImagePath))
-                using (FileStream fs = File.OpenRead(stackImagePath))
-                    picture2.Image = Image.FromStream(fs);
+                picture2.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(stackImagePath)));
         }
 		#endregion Methods
 	}
