@@ -111,6 +111,27 @@ public class WdmCaptureTests {
 	}
 
 	[Fact]
+	public void UncalibratedLensIsCalibratedWhenTheDialogIsShownBeforeItsGraph() {
+		using(RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\LORVAFEN\WDMCapture\1.0"))
+			key.SetValue("lens_x40", 0, RegistryValueKind.DWord);
+		try {
+			using(ImageBase.Tests.AppTest ui = new ImageBase.Tests.AppTest())
+			using(VideoCaptureDialog dlg = new VideoCaptureDialog()) {
+				ui.Answer(f => {
+					ImageBase.Tests.AppTest.All(f).OfType<NumericUpDown>().Single().Value = 30;
+					f.DialogResult = DialogResult.OK;
+				});
+				// Without DirectShow the graph that follows can't be built.
+				Assert.Throws<NotSupportedException>(() => dlg.Show());
+				using(RegistryKey key = VideoCaptureDialog.OpenAppRegKey())
+					Assert.Equal(30, key.GetValue("lens_x40"));
+			}
+		} finally {
+			Registry.CurrentUser.DeleteSubKeyTree(@"Software\LORVAFEN", false);
+		}
+	}
+
+	[Fact]
 	public void CalibrationDialogStartsFromLensCalibrationAndReturnsUsersValue() {
 		LensItem.Default.Scale.DivisionsCount = 40;
 		using(CalibrationDlg dlg = new CalibrationDlg(LensItem.Default)) {

@@ -86,14 +86,16 @@ namespace WDMCapture
                 //ожидание 9 секунд для создания изображения
                 if (!BufferIsReady.WaitOne(9000, false))
                 {
-                    // If no frame arrives within 9000 ms, the catch below frees the buffer before
-                    // the exception leaves the method.
+                    // If no frame arrives within 9000 ms, the catch below lowers the request flag
+                    // and frees the buffer before the exception leaves the method.
                     throw new Exception("Истекло время ожидания. Проверьте подключение устройства");
                 }
             }
             catch
             {
                 //перехват произошедшей ошибки при создании буфера
+                // The request is withdrawn first, so no later frame is copied into the freed buffer.
+                WaitingForBuffer = false;
                 FreeBuffer();
 
                 // A bare throw rethrows the original exception after cleanup, so the caller sees

@@ -180,6 +180,11 @@ namespace WDMCapture {
 				Marshal.ReleaseComObject(sampleGrabber);
 			}
 			sampleGrabber = null;
+			if(overlayFilter != null) {
+				overlayFilter.SetCallback(null, 1);
+				Marshal.ReleaseComObject(overlayFilter);
+			}
+			overlayFilter = null;
 		}
 
 		IBaseFilter FindCaptureDevice() {
@@ -575,6 +580,9 @@ namespace WDMCapture {
 			// The first frame is taken at once instead of after one interval; with a one-frame
 			// series the run ends here without starting the timer.
 			timer1_Tick(null, null);
+			// A failed first frame has stopped the series already.
+			if(!btnCapture.Text.Equals("Стоп"))
+				return;
 			if(timerTiks < serialFrames)
 				timer1.Start();
 			else {
@@ -674,7 +682,8 @@ namespace WDMCapture {
 						writer.Write(v.AvgTimePerFrame);
 					}
 					byte[] bytes = ms.ToArray();
-					OpenAppRegKey().SetValue("format", bytes, RegistryValueKind.Binary);
+					using(RegistryKey appKey = OpenAppRegKey())
+						appKey.SetValue("format", bytes, RegistryValueKind.Binary);
 				}
 
 				Marshal.StructureToPtr(v, media.formatPtr, false);
@@ -700,7 +709,9 @@ namespace WDMCapture {
 				VideoInfoHeader v = new VideoInfoHeader();
 				Marshal.PtrToStructure(media.formatPtr, v);
 
-				byte[] bytes = (byte[])OpenAppRegKey().GetValue("format", null);
+				byte[] bytes;
+				using(RegistryKey appKey = OpenAppRegKey())
+					bytes = (byte[])appKey.GetValue("format", null);
 				// Only a value of exactly 4+4+2+8 = 18 bytes, the layout written by
 				// SaveStreamFormat, is accepted; anything else returns null so the caller saves
 				// the current format.
@@ -801,6 +812,7 @@ namespace WDMCapture {
 			if(e.KeyCode == Keys.Space) {
 				// Leave full screen first so message boxes from capture are visible.
 				videoWindow.put_FullScreenMode(OABool.False);
+				isFull = false;
 				btnCapture_Click(null, null);
 			}
 		}
@@ -812,16 +824,18 @@ namespace WDMCapture {
 		void OnCalibrationClick(object sender, EventArgs e) {
 			// The scale is hidden while calibrating so the old calibration is not drawn over the
 			// preview.
-			overlayPainter.SetScale(null);
+			if(overlayPainter != null)
+				overlayPainter.SetScale(null);
 			using(CalibrationDlg dlg = new CalibrationDlg(SelectedLens)) {
 				if(dlg.ShowDialog(this) == DialogResult.OK) {
 					SelectedLens.Scale.DivisionsCount = dlg.Calibration;
 					SelectedLens.Scale.ResetPixels();
-					RegistryKey appKey = Registry.CurrentUser.OpenSubKey(AppRegKeyName, true);
-					LensItem.SaveAllToRegistry(appKey);
+					using(RegistryKey appKey = Registry.CurrentUser.OpenSubKey(AppRegKeyName, true))
+						LensItem.SaveAllToRegistry(appKey);
 				}
 			}
-			overlayPainter.SetScale(SelectedLens.Scale);
+			if(overlayPainter != null)
+				overlayPainter.SetScale(SelectedLens.Scale);
 		}
 
 		void OnMeasurementCheckedChanged(object sender, EventArgs e) {
