@@ -26,9 +26,9 @@ namespace WDMCapture
         private IntPtr Buffer = IntPtr.Zero;
 
         /// <summary>
-        /// Свойство указывает пиксельный формат для изображения
+        /// Длина строки изображения в байтах
         /// </summary>
-        public int PixelSize { get; set; }
+        public int Stride { get; set; }
 
         /// <summary>
         /// Ширина изображения
@@ -50,15 +50,12 @@ namespace WDMCapture
         /// <summary>
         /// Конструктор обработчика изображения для потока
         /// </summary>
-        /// <param name="pixelSize">Размер пикселя</param>
+        /// <param name="stride">Длина строки изображения в байтах</param>
         /// <param name="imageWidth">Ширина изображения</param>
         /// <param name="imageHeight">Высота изображения</param>
-        public ImageGrabber(int pixelSize, int imageWidth, int imageHeight)
+        public ImageGrabber(int stride, int imageWidth, int imageHeight)
         {
-            // PixelSize is passed to the Bitmap as its stride, so it is the byte length of one
-            // row, not of one pixel. For example, 640 pixels wide at 24 bits gives 1920 bytes per
-            // row.
-            PixelSize = pixelSize;
+            Stride = stride;
             ImageWidth = imageWidth;
             ImageHeight = imageHeight;
         }
@@ -74,7 +71,7 @@ namespace WDMCapture
             BufferIsReady.Reset();
 
             //создание буфера
-            Buffer = Marshal.AllocCoTaskMem(Math.Abs(PixelSize) * ImageHeight);
+            Buffer = Marshal.AllocCoTaskMem(Math.Abs(Stride) * ImageHeight);
 
             // The buffer must exist before WaitingForBuffer is raised, because BufferCB copies
             // into it as soon as the flag is seen.
@@ -104,7 +101,7 @@ namespace WDMCapture
             }
 
             //создание изображения для отдачи на основе созданного буфера
-            Image img = new Bitmap(ImageWidth, ImageHeight, PixelSize,
+            Image img = new Bitmap(ImageWidth, ImageHeight, Stride,
                        PixelFormat.Format24bppRgb, Buffer);
 
             //изображение, выведенное на PictureBox, повернуто на 180°. Исправление этой ошибки.

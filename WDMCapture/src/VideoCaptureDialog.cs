@@ -392,16 +392,14 @@ namespace WDMCapture {
 
 			int width = h.BmiHeader.Width;
 			int height = h.BmiHeader.Height;
-			// pixelSize is the byte length of one row, not of one pixel. Example: width 640 at 24
-			// bits gives 640 * 3 = 1920.
-			int pixelSize = width * (h.BmiHeader.BitCount / 8);
+			int stride = width * (h.BmiHeader.BitCount / 8);
 
 			if(grabber == null) 
-				grabber = new ImageGrabber(pixelSize, width, height);
+				grabber = new ImageGrabber(stride, width, height);
 			else {
 				grabber.ImageWidth = width;
 				grabber.ImageHeight = height;
-				grabber.PixelSize = pixelSize;
+				grabber.Stride = stride;
 			}
 
 			hr = sampleGrabber.SetCallback(grabber, 1);
@@ -418,7 +416,7 @@ namespace WDMCapture {
 
 			int width = h.BmiHeader.Width;
 			int height = h.BmiHeader.Height;
-			int pixelSize = width * (h.BmiHeader.BitCount / 8);
+			int stride = width * (h.BmiHeader.BitCount / 8);
 
 			if(overlayPainter == null) {
 				overlayPainter = new OverlayPainter();
@@ -428,7 +426,7 @@ namespace WDMCapture {
 				PictureBox1OnSizeChanged(this, EventArgs.Empty);
 			}
 
-			overlayPainter.Initialize(width, height, pixelSize);
+			overlayPainter.Initialize(width, height, stride);
 			if(SelectedLens != null && chkMeasurement.Checked) {
 				// Pixel lengths of the scale depend on the frame size, so they are recomputed each
 				// time the overlay is set up.
