@@ -450,8 +450,7 @@ namespace WDMCapture {
 		}
 
 		protected override void WndProc(ref Message m) {
-			int msg = m.Msg;
-			if(msg == WM_GRAPHNOTIFY)
+			if(m.Msg == WM_GRAPHNOTIFY)
 				HandleGraphEvent();
 			// The video renderer needs owner messages forwarded to repaint and follow focus and
 			// palette changes.
@@ -465,7 +464,7 @@ namespace WDMCapture {
 				return;
 			// All queued events are drained with a zero timeout; their parameters are freed before
 			// the event is acted on.
-			for(;mediaEventEx.GetEvent(out EventCode evCode, out var evParam1, out var evParam2, 0) == 0; ) {
+			while(mediaEventEx.GetEvent(out EventCode evCode, out var evParam1, out var evParam2, 0) == 0) {
 				int hr = mediaEventEx.FreeEventParams(evCode, evParam1, evParam2);
 				DsError.ThrowExceptionForHR(hr);
 				switch(evCode) {
@@ -539,7 +538,7 @@ namespace WDMCapture {
 			ResizeVideoWindow();
 		}
 
-		private void formCapture_FormClosing(object sender, FormClosingEventArgs e) {
+		private void VideoCaptureDialog_FormClosing(object sender, FormClosingEventArgs e) {
 			// The timer is stopped before releasing the graph, so no tick tries to grab from a
 			// released filter.
 			TimerStop();
@@ -664,13 +663,12 @@ namespace WDMCapture {
 			try {
 				VideoInfoHeader v = new VideoInfoHeader();
 				Marshal.PtrToStructure(media.formatPtr, v);
-				StreamConfig cfg = new StreamConfig() {
+				streamCfg = new StreamConfig() {
 					Width = v.BmiHeader.Width,
 					Height = v.BmiHeader.Height,
 					BPP = v.BmiHeader.BitCount,
 					TimePerFrame = v.AvgTimePerFrame
 				};
-				streamCfg = cfg;
 
 				using(MemoryStream ms = new MemoryStream()) {
 					using(BinaryWriter writer = new BinaryWriter(ms)) {
@@ -828,7 +826,7 @@ namespace WDMCapture {
 				if(dlg.ShowDialog(this) == DialogResult.OK) {
 					SelectedLens.Scale.DivisionsCount = dlg.Calibration;
 					SelectedLens.Scale.ResetPixels();
-					using(RegistryKey appKey = Registry.CurrentUser.OpenSubKey(AppRegKeyName, true))
+					using(RegistryKey appKey = OpenAppRegKey())
 						LensItem.SaveAllToRegistry(appKey);
 				}
 			}
@@ -1100,7 +1098,7 @@ namespace WDMCapture {
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.Manual;
 			Text = "Захват изображения";
-			FormClosing += formCapture_FormClosing;
+			FormClosing += VideoCaptureDialog_FormClosing;
 			Shown += VideoCaptureDialog_Shown;
 			((ISupportInitialize)pictureBox1).EndInit();
 			ResumeLayout(false);
