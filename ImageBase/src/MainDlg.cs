@@ -55,14 +55,14 @@ namespace ImageBase
 		private MenuItem menuFile;
 		private MenuItem menuItem4;
 		private MenuItem menuItem8;
-		private MenuItem menuItem10;
-		private MenuItem menuItem15;
+		private MenuItem menuEdit;
+		private MenuItem menuRecords;
 		private MenuItem menuItem20;
 		private MenuItem menuView;
 		private MenuItem menuViewCard;
 		private MenuItem menuViewTable;
 		private MenuItem menuItem26;
-		private MenuItem menuItem28;
+		private MenuItem menuHelp;
 		private MenuItem menuItem30;
 		private StatusBar statusBar;
 		private OleDbCommand cmdSelectAllButPictures;
@@ -153,18 +153,18 @@ namespace ImageBase
 		private MenuItem ctxMenu2EditCopy;
 		private TextBox ID;
 		private Label labFound;
-		private Panel panel1;
-		private Panel panel2;
+		private Panel panelPicture2;
+		private Panel panelPicture1;
 		private TableLayoutPanel tableLayoutPanel1;
 		private TableLayoutPanel tableLayoutPanel2;
 		private Label labelCode;
-		private Panel panel3;
+		private Panel panelCode;
 		private Panel panelText1;
 		private TableLayoutPanel tableLayoutPanel3;
 		private Panel panelText3;
 		private Panel panelText2;
 		private ToolBarButton tbbtnIA;
-		private ToolBarButton toolBarButton1;
+		private ToolBarButton tbbs7;
 		private ToolBarButton tbbReport;
 		private HScrollBar hScrollBar1;
 		private HScrollBar hScrollBar2;
@@ -452,14 +452,14 @@ namespace ImageBase
 			this.paneCard = new System.Windows.Forms.Panel();
 			this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
 			this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
-			this.panel3 = new System.Windows.Forms.Panel();
+			this.panelCode = new System.Windows.Forms.Panel();
 			this.labelCode = new System.Windows.Forms.Label();
 			this.ID = new System.Windows.Forms.TextBox();
-			this.panel2 = new System.Windows.Forms.Panel();
+			this.panelPicture1 = new System.Windows.Forms.Panel();
 			this.hScrollBar1 = new System.Windows.Forms.HScrollBar();
 			this.labelPicture1 = new System.Windows.Forms.Label();
 			this.bnPicture1 = new System.Windows.Forms.Button();
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.panelPicture2 = new System.Windows.Forms.Panel();
 			this.hScrollBar2 = new System.Windows.Forms.HScrollBar();
 			this.labelPicture2 = new System.Windows.Forms.Label();
 			this.bnPicture2 = new System.Windows.Forms.Button();
@@ -483,12 +483,12 @@ namespace ImageBase
 			this.menuFileSource = new System.Windows.Forms.MenuItem();
 			this.menuItem8 = new System.Windows.Forms.MenuItem();
 			this.menuFileExit = new System.Windows.Forms.MenuItem();
-			this.menuItem10 = new System.Windows.Forms.MenuItem();
+			this.menuEdit = new System.Windows.Forms.MenuItem();
 			this.menuEditCut = new System.Windows.Forms.MenuItem();
 			this.menuEditCopy = new System.Windows.Forms.MenuItem();
 			this.menuEditPaste = new System.Windows.Forms.MenuItem();
 			this.menuEditDelete = new System.Windows.Forms.MenuItem();
-			this.menuItem15 = new System.Windows.Forms.MenuItem();
+			this.menuRecords = new System.Windows.Forms.MenuItem();
 			this.menuMoveFirst = new System.Windows.Forms.MenuItem();
 			this.menuMovePrev = new System.Windows.Forms.MenuItem();
 			this.menuMoveNext = new System.Windows.Forms.MenuItem();
@@ -501,7 +501,7 @@ namespace ImageBase
 			this.menuViewTable = new System.Windows.Forms.MenuItem();
 			this.menuItem26 = new System.Windows.Forms.MenuItem();
 			this.menuViewConfig = new System.Windows.Forms.MenuItem();
-			this.menuItem28 = new System.Windows.Forms.MenuItem();
+			this.menuHelp = new System.Windows.Forms.MenuItem();
 			this.menuHelpF1 = new System.Windows.Forms.MenuItem();
 			this.menuItem30 = new System.Windows.Forms.MenuItem();
 			this.menuHelpAbout = new System.Windows.Forms.MenuItem();
@@ -538,7 +538,7 @@ namespace ImageBase
 			this.tbbReport = new System.Windows.Forms.ToolBarButton();
 			this.tbbs6 = new System.Windows.Forms.ToolBarButton();
 			this.tbbtnIA = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
+			this.tbbs7 = new System.Windows.Forms.ToolBarButton();
 			this.labFound = new System.Windows.Forms.Label();
 			this.dataGridColumnStyle_ID = new ImageBase.ColorDataGridTextBoxColumn();
 			this.dataGridColumnStyle_Date1 = new ImageBase.ColorDataGridTextBoxColumn();
@@ -557,9 +557,9 @@ namespace ImageBase
 			this.paneCard.SuspendLayout();
 			this.tableLayoutPanel1.SuspendLayout();
 			this.tableLayoutPanel2.SuspendLayout();
-			this.panel3.SuspendLayout();
-			this.panel2.SuspendLayout();
-			this.panel1.SuspendLayout();
+			this.panelCode.SuspendLayout();
+			this.panelPicture1.SuspendLayout();
+			this.panelPicture2.SuspendLayout();
 			this.tableLayoutPanel3.SuspendLayout();
 			this.panelText3.SuspendLayout();
 			this.panelText2.SuspendLayout();
@@ -990,9 +990,9 @@ namespace ImageBase
 			this.tableLayoutPanel2.ColumnCount = 2;
 			this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
 			this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
-			this.tableLayoutPanel2.Controls.Add(this.panel3, 0, 0);
-			this.tableLayoutPanel2.Controls.Add(this.panel2, 0, 1);
-			this.tableLayoutPanel2.Controls.Add(this.panel1, 1, 1);
+			this.tableLayoutPanel2.Controls.Add(this.panelCode, 0, 0);
+			this.tableLayoutPanel2.Controls.Add(this.panelPicture1, 0, 1);
+			this.tableLayoutPanel2.Controls.Add(this.panelPicture2, 1, 1);
 			this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.tableLayoutPanel2.Location = new System.Drawing.Point(3, 3);
 			this.tableLayoutPanel2.Name = "tableLayoutPanel2";
@@ -1002,15 +1002,15 @@ namespace ImageBase
 			this.tableLayoutPanel2.Size = new System.Drawing.Size(470, 187);
 			this.tableLayoutPanel2.TabIndex = 0;
 			// 
-			// panel3
+			// panelCode
 			// 
-			this.panel3.Controls.Add(this.labelCode);
-			this.panel3.Controls.Add(this.ID);
-			this.panel3.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panel3.Location = new System.Drawing.Point(3, 3);
-			this.panel3.Name = "panel3";
-			this.panel3.Size = new System.Drawing.Size(229, 14);
-			this.panel3.TabIndex = 24;
+			this.panelCode.Controls.Add(this.labelCode);
+			this.panelCode.Controls.Add(this.ID);
+			this.panelCode.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.panelCode.Location = new System.Drawing.Point(3, 3);
+			this.panelCode.Name = "panelCode";
+			this.panelCode.Size = new System.Drawing.Size(229, 14);
+			this.panelCode.TabIndex = 24;
 			// 
 			// labelCode
 			// 
@@ -1042,18 +1042,18 @@ namespace ImageBase
 			this.ID.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBoxAny_MouseDown);
 			this.ID.Enter += new System.EventHandler(this.ID_Enter);
 			// 
-			// panel2
+			// panelPicture1
 			// 
-			this.panel2.Controls.Add(this.hScrollBar1);
-			this.panel2.Controls.Add(this.picture1);
-			this.panel2.Controls.Add(this.labelDate1);
-			this.panel2.Controls.Add(this.labelPicture1);
-			this.panel2.Controls.Add(this.bnPicture1);
-			this.panel2.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panel2.Location = new System.Drawing.Point(3, 23);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new System.Drawing.Size(229, 161);
-			this.panel2.TabIndex = 24;
+			this.panelPicture1.Controls.Add(this.hScrollBar1);
+			this.panelPicture1.Controls.Add(this.picture1);
+			this.panelPicture1.Controls.Add(this.labelDate1);
+			this.panelPicture1.Controls.Add(this.labelPicture1);
+			this.panelPicture1.Controls.Add(this.bnPicture1);
+			this.panelPicture1.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.panelPicture1.Location = new System.Drawing.Point(3, 23);
+			this.panelPicture1.Name = "panelPicture1";
+			this.panelPicture1.Size = new System.Drawing.Size(229, 161);
+			this.panelPicture1.TabIndex = 24;
 			// 
 			// hScrollBar1
 			// 
@@ -1094,18 +1094,18 @@ namespace ImageBase
 			this.bnPicture1.Leave += new System.EventHandler(this.bnPicture12_Leave);
 			this.bnPicture1.Enter += new System.EventHandler(this.bnPicture12_Enter);
 			// 
-			// panel1
+			// panelPicture2
 			// 
-			this.panel1.Controls.Add(this.hScrollBar2);
-			this.panel1.Controls.Add(this.labelPicture2);
-			this.panel1.Controls.Add(this.labelDate2);
-			this.panel1.Controls.Add(this.picture2);
-			this.panel1.Controls.Add(this.bnPicture2);
-			this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panel1.Location = new System.Drawing.Point(238, 23);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(229, 161);
-			this.panel1.TabIndex = 22;
+			this.panelPicture2.Controls.Add(this.hScrollBar2);
+			this.panelPicture2.Controls.Add(this.labelPicture2);
+			this.panelPicture2.Controls.Add(this.labelDate2);
+			this.panelPicture2.Controls.Add(this.picture2);
+			this.panelPicture2.Controls.Add(this.bnPicture2);
+			this.panelPicture2.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.panelPicture2.Location = new System.Drawing.Point(238, 23);
+			this.panelPicture2.Name = "panelPicture2";
+			this.panelPicture2.Size = new System.Drawing.Size(229, 161);
+			this.panelPicture2.TabIndex = 22;
 			// 
 			// hScrollBar2
 			// 
@@ -1280,10 +1280,10 @@ namespace ImageBase
 			// 
 			this.menu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuFile,
-            this.menuItem10,
-            this.menuItem15,
+            this.menuEdit,
+            this.menuRecords,
             this.menuView,
-            this.menuItem28});
+            this.menuHelp});
 			// 
 			// menuFile
 			// 
@@ -1350,15 +1350,15 @@ namespace ImageBase
 			this.menuFileExit.Text = "Выход";
 			this.menuFileExit.Click += new System.EventHandler(this.menuFileExit_Click);
 			// 
-			// menuItem10
+			// menuEdit
 			// 
-			this.menuItem10.Index = 1;
-			this.menuItem10.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.menuEdit.Index = 1;
+			this.menuEdit.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuEditCut,
             this.menuEditCopy,
             this.menuEditPaste,
             this.menuEditDelete});
-			this.menuItem10.Text = "Правка";
+			this.menuEdit.Text = "Правка";
 			// 
 			// menuEditCut
 			// 
@@ -1388,10 +1388,10 @@ namespace ImageBase
 			this.menuEditDelete.Text = "Удалить";
 			this.menuEditDelete.Click += new System.EventHandler(this.menuEditDelete_Click);
 			// 
-			// menuItem15
+			// menuRecords
 			// 
-			this.menuItem15.Index = 2;
-			this.menuItem15.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.menuRecords.Index = 2;
+			this.menuRecords.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuMoveFirst,
             this.menuMovePrev,
             this.menuMoveNext,
@@ -1399,7 +1399,7 @@ namespace ImageBase
             this.menuItem20,
             this.menuNewRecord,
             this.menuDeleteRecord});
-			this.menuItem15.Text = "Записи";
+			this.menuRecords.Text = "Записи";
 			// 
 			// menuMoveFirst
 			// 
@@ -1483,14 +1483,14 @@ namespace ImageBase
 			this.menuViewConfig.Text = "Настройка";
 			this.menuViewConfig.Click += new System.EventHandler(this.menuViewConfig_Click);
 			// 
-			// menuItem28
+			// menuHelp
 			// 
-			this.menuItem28.Index = 4;
-			this.menuItem28.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.menuHelp.Index = 4;
+			this.menuHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuHelpF1,
             this.menuItem30,
             this.menuHelpAbout});
-			this.menuItem28.Text = "Справка";
+			this.menuHelp.Text = "Справка";
 			// 
 			// menuHelpF1
 			// 
@@ -1606,7 +1606,7 @@ namespace ImageBase
             this.tbbReport,
             this.tbbs6,
             this.tbbtnIA,
-            this.toolBarButton1});
+            this.tbbs7});
 			this.toolBar1.Dock = System.Windows.Forms.DockStyle.None;
 			this.toolBar1.DropDownArrows = true;
 			this.toolBar1.ImageList = this.imageList;
@@ -1736,10 +1736,10 @@ namespace ImageBase
 			this.tbbtnIA.ImageIndex = 16;
 			this.tbbtnIA.Name = "tbbtnIA";
 			// 
-			// toolBarButton1
+			// tbbs7
 			// 
-			this.toolBarButton1.Name = "toolBarButton1";
-			this.toolBarButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.tbbs7.Name = "tbbs7";
+			this.tbbs7.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
 			// labFound
 			// 
@@ -1850,10 +1850,10 @@ namespace ImageBase
 			this.paneCard.ResumeLayout(false);
 			this.tableLayoutPanel1.ResumeLayout(false);
 			this.tableLayoutPanel2.ResumeLayout(false);
-			this.panel3.ResumeLayout(false);
-			this.panel3.PerformLayout();
-			this.panel2.ResumeLayout(false);
-			this.panel1.ResumeLayout(false);
+			this.panelCode.ResumeLayout(false);
+			this.panelCode.PerformLayout();
+			this.panelPicture1.ResumeLayout(false);
+			this.panelPicture2.ResumeLayout(false);
 			this.tableLayoutPanel3.ResumeLayout(false);
 			this.panelText3.ResumeLayout(false);
 			this.panelText3.PerformLayout();
