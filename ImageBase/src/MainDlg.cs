@@ -2684,8 +2684,7 @@ namespace ImageBase
                 UpdateScrlVisible();
 
                 string path = options.GetStackDir(0);
-                bool isExist = Directory.Exists(path);
-                if (isExist)
+                if (Directory.Exists(path))
                     Directory.Delete(path, true);
                 if(options.IsStack)    
                     Directory.CreateDirectory(path);
@@ -3108,7 +3107,7 @@ namespace ImageBase
 		/// </summary>
 		private static void FieldChanging(object sender, DataColumnChangeEventArgs e)
 		{
-			if (e.ProposedValue.GetType() == "".GetType() && e.ProposedValue.ToString() == "")
+			if (e.ProposedValue.GetType() == typeof(string) && e.ProposedValue.ToString() == "")
 				e.ProposedValue = DBNull.Value;
 		}
 
@@ -3230,11 +3229,11 @@ namespace ImageBase
 			string path = "";
 			if (this.bnPicture1.Focused)
 			{
-				path = options.GetStackDir(((dsTable.ImageBaseRow)dvTable[dataGrid.CurrentRowIndex].Row).ID) + "\\" + 1 + "\\";
+				path = options.GetStackDir(((dsTable.ImageBaseRow)dvTable[dataGrid.CurrentRowIndex].Row).ID) + "\\1\\";
 			}
 			else if (this.bnPicture2.Focused)
 			{
-				path = options.GetStackDir(((dsTable.ImageBaseRow)dvTable[dataGrid.CurrentRowIndex].Row).ID) + "\\" + 2 + "\\";
+				path = options.GetStackDir(((dsTable.ImageBaseRow)dvTable[dataGrid.CurrentRowIndex].Row).ID) + "\\2\\";
 			}
 			try
 			{
